@@ -1,0 +1,6 @@
+namespace Fenlalio.Translator.Entities.Core
+{
+    public class Language : LanguageGenerated
+    {
+    }
+}
