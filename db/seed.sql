@@ -13,7 +13,10 @@ INSERT INTO sentence_group (id, code, description, group_type) VALUES
     (3, 'Translator.Core.LanguageManagement', 'Translator: language management page.', 0),
     (4, 'Marketplace.Common', 'Marketplace: common pages.', 0),
     (5, 'Marketplace.Common.WorkArea', 'Marketplace: work area.', 0),
-    (6, 'Marketplace.Messages.MessageManagement', 'Marketplace: messages page.', 0);
+    (6, 'Marketplace.Messages.MessageManagement', 'Marketplace: messages page.', 0),
+    (7, 'Marketplace.Users.UserManagement', 'Marketplace: user management page.', 0),
+    (8, 'Common.Layout', 'Layout texts shared by every application.', 2),
+    (9, 'Resource.Validation', 'Validation messages.', 0);
 SELECT setval('sentence_group_id_seq', (SELECT max(id) FROM sentence_group));
 
 -- Sentence types: 0 BaseSentence, 1 Generic, 2 PageTitle, 3 Title1, 4 GridTitle, 5 Label,
@@ -51,7 +54,17 @@ INSERT INTO sentence (id, code, description, sentence_type, group_id, fallback_s
     (29, 'Marketplace.Common.ConfigurationManagement', '', 2, 4, NULL),
     (30, 'Marketplace.Common.MyCompanyData', '', 2, 4, NULL),
     (31, 'Marketplace.Common.MoreOptions', '', 2, 4, NULL),
-    (32, 'Marketplace.Messages.MessageManagement', '', 2, 6, NULL);
+    (32, 'Marketplace.Messages.MessageManagement', '', 2, 6, NULL),
+    (33, 'Translator.Core.LanguageManagement.LastModifiedLanguages_GridTitle', '', 8, 3, NULL),
+    (34, 'Translator.Core.LanguageManagement.LastModifiedLanguages_GridTitle', '', 7, 3, NULL),
+    (35, 'Translator.Core.LanguageManagement.CreateTopButton', '', 5, 3, NULL),
+    (36, 'Marketplace.Users.UserManagement', '', 2, 7, NULL),
+    (37, 'Marketplace.Users.UserManagement.LastModified_GridTitle', '', 4, 7, NULL),
+    (38, 'Marketplace.Users.UserManagement.LastModified_GridTitle', '', 8, 7, NULL),
+    (39, 'Marketplace.Users.UserManagement.LastModified_GridTitle', '', 7, 7, NULL),
+    (40, 'Marketplace.Users.UserManagement.CreateTopButton', '', 5, 7, NULL),
+    (41, 'Common.Layout.Footer', '', 1, 8, NULL),
+    (42, 'Resource.Validation.Required', '', 5, 9, NULL);
 SELECT setval('sentence_id_seq', (SELECT max(id) FROM sentence));
 
 -- Master (en-us, 1) texts, then a few pt-PT (2) ones.
@@ -85,8 +98,20 @@ INSERT INTO sentence_value (id, sentence_id, language_id, value) VALUES
     (30, 30, 1, 'My Company'),
     (31, 31, 1, 'More Options'),
     (32, 32, 1, 'Messages'),
+    (33, 33, 1, 'LAST MODIFIED LANGUAGES'),
+    (34, 34, 1, ''),
+    (35, 35, 1, 'Create'),
+    (36, 36, 1, 'User Management'),
+    (37, 37, 1, 'LAST MODIFIED'),
+    (38, 38, 1, 'LAST MODIFIED'),
+    (39, 39, 1, ''),
+    (40, 40, 1, 'Create'),
+    (41, 41, 1, 'All rights reserved'),
+    (42, 42, 1, 'This field is required'),
     (101, 1, 2, 'Aceitar'),
     (105, 5, 2, 'Cancelar'),
     (112, 12, 2, 'Guardar'),
-    (118, 18, 2, 'Gestão de Línguas');
+    (118, 18, 2, 'Gestão de Línguas'),
+    (136, 36, 2, 'Gestão de Utilizadores'),
+    (140, 40, 2, 'Criar');
 SELECT setval('sentence_value_id_seq', (SELECT max(id) FROM sentence_value));

@@ -488,6 +488,44 @@ namespace Translator.Tests
 
 
 
+        /// <summary>
+        /// Creates es-SV with pt-PT as its fallback language, a sentence and its pt-PT text through
+        /// the service: read in es-SV, the text comes from pt-PT. The scope rolls all of it back.
+        /// </summary>
+        [Test]
+        public void CreateLanguageSentenceAndValue_FallBackLanguageText()
+        {
+            Int64 portugueseLanguageId;
+            using (CoreServiceClient coreClient = new CoreServiceClient())
+            {
+                var searchRequest = new LanguageSearchRequestMessage(UserContext.CurrentUserContext)
+                {
+                    QueryParameters = new LanguageSearchQueryParametersDataContract { Code = "pt-PT" },
+                };
+                portugueseLanguageId = coreClient.LanguageSearch(searchRequest).QueryResult.Items.First().Id;
+            }
+
+            var spanish = CreateLanguage_SpanishElSalvador(portugueseLanguageId);
+            var code = "Translator.Tests.CreateLanguageSentenceAndValue." + Guid.NewGuid();
+            var sentence = CreateSentence(code, SentenceTypeDataContract.Label);
+            CreateSentenceValue("Texto em português", sentence.Id, portugueseLanguageId);
+
+            using (CoreServiceClient coreClient = new CoreServiceClient())
+            {
+                var request = new GetSentenceValueRequestMessage(UserContext.CurrentUserContext)
+                {
+                    Code = code,
+                    LanguageCode = spanish.Code,
+                    SentenceType = SentenceTypeDataContract.Label,
+                };
+
+                var response = coreClient.GetSentenceValue(request);
+
+                Assert.IsNotNull(response.Value);
+                Assert.AreEqual("Texto em português", response.Value.Value);
+            }
+        }
+
         [Test]
         public void GetValuesByApplication_AllLanguagesBulk_Marketplace_Performance()
         {

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fenlalio.CommonLibrary.BusinessTransactions;
+using Fenlalio.CommonLibrary.Collections;
 using Fenlalio.CommonLibrary.SOA;
 using Fenlalio.Translator.Entities.Core;
+using Fenlalio.Translator.Entities.Core.BusinessTransactions;
 using Fenlalio.Translator.Services.Contracts.Core.Generated;
 
 namespace Fenlalio.Translator.Services.Contracts.Core
@@ -103,6 +106,84 @@ namespace Fenlalio.Translator.Services.Contracts.Core
             return response;
         }
 
+        public GetAllLanguagesResponseMessage GetAllLanguages(GetAllLanguagesRequestMessage request)
+        {
+            var response = new GetAllLanguagesResponseMessage { Languages = new CustomListDataContract<LanguageNameAndCodeDataContract>() };
+            response.Languages.Items.AddRange(Language.Repository.Query("TRUE").Select(language => new LanguageNameAndCodeDataContract
+            {
+                Code = language.Code,
+                Name = language.Name,
+            }));
+            return response;
+        }
+
+        public SentenceGroupSearchResponseMessage SentenceGroupSearch(SentenceGroupSearchRequestMessage request)
+        {
+            var groups = SentenceGroup.Repository.Query("code LIKE @p0", request.QueryParameters.Code);
+            return new SentenceGroupSearchResponseMessage { QueryResult = ToDataContracts(groups) };
+        }
+
+        public SentenceGroupGetByCodeResponseMessage SentenceGroupGetByCode(SentenceGroupGetByCodeRequestMessage request)
+        {
+            var groups = SentenceGroup.Repository.Query("code = @p0 AND group_type = @p1",
+                request.QueryParameters.Code, (SentenceGroupTypeEnum)request.QueryParameters.GroupType);
+            return new SentenceGroupGetByCodeResponseMessage { QueryResult = ToDataContracts(groups) };
+        }
+
+        public SentenceGetAllByLanguageAndGroupResponseMessage SentenceGetAllByLanguageAndGroup(SentenceGetAllByLanguageAndGroupRequestMessage request)
+        {
+            var parameters = request.QueryParameters;
+            var languageIds = LanguageChain(parameters.LanguageId, parameters.MasterLanguageId);
+            var response = new SentenceGetAllByLanguageAndGroupResponseMessage
+            {
+                QueryResult = new CustomListDataContract<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract>(),
+            };
+            foreach (var sentence in Sentence.Repository.Query("group_id = @p0", parameters.SentenceGroupId))
+            {
+                var value = ResolveValue(sentence, languageIds);
+                response.QueryResult.Add(new SentenceGetAllByLanguageAndGroupQueryResultSetDataContract
+                {
+                    SentenceCode = sentence.Code,
+                    SentenceType = (SentenceTypeDataContract)sentence.SentenceType,
+                    FallbackValueText = value == null ? null : value.Value,
+                });
+            }
+            return response;
+        }
+
+        public SentenceValueGetAllResponseMessage SentenceValueGetAll(SentenceValueGetAllRequestMessage request)
+        {
+            var response = new SentenceValueGetAllResponseMessage { QueryResult = new CustomListDataContract<SentenceValueDataContract>() };
+            response.QueryResult.Items.AddRange(SentenceValue.Repository.Query("TRUE").Select(ToDataContract));
+            return response;
+        }
+
+        /// <summary>
+        /// Creates the languages through CUDLanguageBusinessTransaction, in the current business
+        /// transaction.
+        /// </summary>
+        public CUDLanguageResponseMessage CUDLanguage(CUDLanguageRequestMessage request)
+        {
+            var languages = new CustomList<Language>();
+            languages.AddRange(request.EntitiesToCreate.Items.Select(entity => new Language
+            {
+                Code = entity.Code,
+                Name = entity.Name,
+                Description = entity.Description,
+                IsHorizontal = entity.IsHorizontal,
+                FallBackLanguageId = entity.FallBackLanguageId,
+            }));
+            var bt = new CUDLanguageBusinessTransaction(BusinessTransaction.CurrentContext)
+            {
+                Input = new CUDLanguageBusinessTransactionInput { EntitiesToCreate = languages },
+            };
+            bt.Execute();
+
+            var response = new CUDLanguageResponseMessage { CreatedEntities = new CustomListDataContract<LanguageDataContract>() };
+            response.CreatedEntities.Items.AddRange(bt.Output.CreatedEntities.Select(language => ToDataContract(language, false)));
+            return response;
+        }
+
         /// <summary>
         /// The languages a text is looked for in, in order: the language, its fallback languages
         /// in turn, then the master language.
@@ -154,6 +235,19 @@ namespace Fenlalio.Translator.Services.Contracts.Core
                 LastModifiedBy = withAuditFields ? language.LastModifiedBy : null,
                 LastModifiedOn = withAuditFields ? language.LastModifiedOn : null,
             };
+        }
+
+        private static CustomListDataContract<SentenceGroupSearchQueryResultSetDataContract> ToDataContracts(List<SentenceGroup> groups)
+        {
+            var result = new CustomListDataContract<SentenceGroupSearchQueryResultSetDataContract>();
+            result.Items.AddRange(groups.Select(group => new SentenceGroupSearchQueryResultSetDataContract
+            {
+                Id = group.Id,
+                Code = group.Code,
+                Description = group.Description,
+                GroupType = (SentenceGroupTypeDataContract)group.GroupType,
+            }));
+            return result;
         }
 
         private static SentenceValueDataContract ToDataContract(SentenceValue value)

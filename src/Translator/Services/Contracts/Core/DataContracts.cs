@@ -101,4 +101,72 @@ namespace Fenlalio.Translator.Services.Contracts.Core
 
         public string Value { get; set; }
     }
+
+    public class LanguageCreateDataContract
+    {
+        public string Code { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public bool IsHorizontal { get; set; }
+
+        public Int64? FallBackLanguageId { get; set; }
+    }
+
+    public class LanguageNameAndCodeDataContract
+    {
+        public string Code { get; set; }
+
+        public string Name { get; set; }
+    }
+
+    public class SentenceGroupSearchQueryParametersDataContract
+    {
+        /// <summary>
+        /// A pattern of group codes, with % as the wildcard (SQL LIKE).
+        /// </summary>
+        public string Code { get; set; }
+    }
+
+    public class SentenceGroupGetByCodeQueryParametersDataContract
+    {
+        public string Code { get; set; }
+
+        public SentenceGroupTypeDataContract GroupType { get; set; }
+    }
+
+    public class SentenceGroupSearchQueryResultSetDataContract
+    {
+        public Int64 Id { get; set; }
+
+        public string Code { get; set; }
+
+        public string Description { get; set; }
+
+        public SentenceGroupTypeDataContract GroupType { get; set; }
+    }
+
+    public class SentenceGetAllByLanguageAndGroupQueryParametersDataContract
+    {
+        public Int64 MasterLanguageId { get; set; }
+
+        public Int64 LanguageId { get; set; }
+
+        public Int64 SentenceGroupId { get; set; }
+    }
+
+    public class SentenceGetAllByLanguageAndGroupQueryResultSetDataContract
+    {
+        public string SentenceCode { get; set; }
+
+        public SentenceTypeDataContract SentenceType { get; set; }
+
+        /// <summary>
+        /// The sentence's text in the language, resolved as GetSentenceValue does; an empty stored
+        /// text stays empty, and null means that no text was found.
+        /// </summary>
+        public string FallbackValueText { get; set; }
+    }
 }

@@ -70,4 +70,90 @@ namespace Fenlalio.Translator.Services.Contracts.Core
     {
         public CustomListDataContract<SentenceValueDataContract> CreatedEntities { get; set; }
     }
+
+    public class SentenceGroupSearchRequestMessage : RequestMessage
+    {
+        public SentenceGroupSearchRequestMessage(UserContext userContext)
+            : base(userContext)
+        {
+        }
+
+        public SentenceGroupSearchQueryParametersDataContract QueryParameters { get; set; }
+    }
+
+    public class SentenceGroupSearchResponseMessage
+    {
+        public CustomListDataContract<SentenceGroupSearchQueryResultSetDataContract> QueryResult { get; set; }
+    }
+
+    public class SentenceGroupGetByCodeRequestMessage : RequestMessage
+    {
+        public SentenceGroupGetByCodeRequestMessage(UserContext userContext)
+            : base(userContext)
+        {
+        }
+
+        public SentenceGroupGetByCodeQueryParametersDataContract QueryParameters { get; set; }
+    }
+
+    public class SentenceGroupGetByCodeResponseMessage
+    {
+        public CustomListDataContract<SentenceGroupSearchQueryResultSetDataContract> QueryResult { get; set; }
+    }
+
+    public class SentenceGetAllByLanguageAndGroupRequestMessage : RequestMessage
+    {
+        public SentenceGetAllByLanguageAndGroupRequestMessage(UserContext userContext)
+            : base(userContext)
+        {
+        }
+
+        public SentenceGetAllByLanguageAndGroupQueryParametersDataContract QueryParameters { get; set; }
+    }
+
+    public class SentenceGetAllByLanguageAndGroupResponseMessage
+    {
+        public CustomListDataContract<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract> QueryResult { get; set; }
+    }
+
+    public class SentenceValueGetAllRequestMessage : RequestMessage
+    {
+        public SentenceValueGetAllRequestMessage(UserContext userContext)
+            : base(userContext)
+        {
+        }
+    }
+
+    public class SentenceValueGetAllResponseMessage
+    {
+        public CustomListDataContract<SentenceValueDataContract> QueryResult { get; set; }
+    }
+
+    public class GetAllLanguagesRequestMessage : RequestMessage
+    {
+        public GetAllLanguagesRequestMessage(UserContext userContext)
+            : base(userContext)
+        {
+        }
+    }
+
+    public class GetAllLanguagesResponseMessage
+    {
+        public CustomListDataContract<LanguageNameAndCodeDataContract> Languages { get; set; }
+    }
+
+    public class CUDLanguageRequestMessage : RequestMessage
+    {
+        public CUDLanguageRequestMessage(UserContext userContext)
+            : base(userContext)
+        {
+        }
+
+        public CustomListDataContract<LanguageCreateDataContract> EntitiesToCreate { get; set; }
+    }
+
+    public class CUDLanguageResponseMessage
+    {
+        public CustomListDataContract<LanguageDataContract> CreatedEntities { get; set; }
+    }
 }

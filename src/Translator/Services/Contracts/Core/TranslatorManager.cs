@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Fenlalio.CommonLibrary.Collections;
 using Fenlalio.CommonLibrary.Helpers;
 using Fenlalio.CommonLibrary.MvcLib.Helpers;
 using Fenlalio.CommonLibrary.MvcLib.STS;
@@ -33,6 +34,51 @@ namespace Fenlalio.Translator.Services.Contracts.Core
             ConcurrentDictionary<Tuple<string, SentenceTypeDataContract>, string> values;
             string value;
             return cache.TryGetValue(languageCode, out values) && values.TryGetValue(Tuple.Create(code, type), out value) ? value : null;
+        }
+
+        public static int CountCachedValues(string languageCode)
+        {
+            ConcurrentDictionary<Tuple<string, SentenceTypeDataContract>, string> values;
+            return cache.TryGetValue(languageCode, out values) ? values.Count : 0;
+        }
+
+        /// <summary>
+        /// Loads the texts of a group's sentences in a language into the cache and returns them;
+        /// null when no group has the code.
+        /// </summary>
+        public static CustomList<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract> GetValuesByGroup(string groupCode, string languageCode)
+        {
+            using (var client = new CoreServiceClient())
+            {
+                var group = SearchGroups(client, groupCode).FirstOrDefault(entry => entry.Code == groupCode);
+                return group == null ? null : LoadGroup(client, group.Id, languageCode);
+            }
+        }
+
+        /// <summary>
+        /// Loads into the cache the texts of every group whose code starts with the application's
+        /// name and a dot, in the language or, when languageCode is null, in every language; only
+        /// groups of groupType when it is given.
+        /// </summary>
+        public static void FillCacheByApplication(string application, string languageCode, SentenceGroupTypeDataContract? groupType)
+        {
+            using (var client = new CoreServiceClient())
+            {
+                var groups = SearchGroups(client, application + ".%").Where(group => groupType == null || group.GroupType == groupType).ToList();
+                var languageCodes = new List<string> { languageCode };
+                if (languageCode == null)
+                {
+                    var languages = client.GetAllLanguages(new GetAllLanguagesRequestMessage(UserContext.CurrentUserContext)).Languages.Items;
+                    languageCodes = languages.Select(language => language.Code).ToList();
+                }
+                foreach (var code in languageCodes)
+                {
+                    foreach (var group in groups)
+                    {
+                        LoadGroup(client, group.Id, code);
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -104,6 +150,37 @@ namespace Fenlalio.Translator.Services.Contracts.Core
                     .Where(language => allowAlternateLanguages || !language.FallBackLanguageId.HasValue)
                     .ToList();
             }
+        }
+
+        private static CustomList<SentenceGroupSearchQueryResultSetDataContract> SearchGroups(CoreServiceClient client, string codePattern)
+        {
+            var request = new SentenceGroupSearchRequestMessage(UserContext.CurrentUserContext)
+            {
+                QueryParameters = new SentenceGroupSearchQueryParametersDataContract { Code = codePattern },
+            };
+            return client.SentenceGroupSearch(request).QueryResult.Items;
+        }
+
+        /// <summary>
+        /// Reads the texts of the group's sentences in the language and caches each one found.
+        /// </summary>
+        private static CustomList<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract> LoadGroup(CoreServiceClient client, Int64 groupId, string languageCode)
+        {
+            var request = new SentenceGetAllByLanguageAndGroupRequestMessage(UserContext.CurrentUserContext)
+            {
+                QueryParameters = new SentenceGetAllByLanguageAndGroupQueryParametersDataContract
+                {
+                    MasterLanguageId = GetLanguage(client, CoreServiceClient.MasterLanguageCode).Id,
+                    LanguageId = GetLanguage(client, languageCode).Id,
+                    SentenceGroupId = groupId,
+                },
+            };
+            var sentences = client.SentenceGetAllByLanguageAndGroup(request).QueryResult.Items;
+            foreach (var sentence in sentences.Where(entry => entry.FallbackValueText != null))
+            {
+                AddToCache(sentence.SentenceCode, languageCode, sentence.SentenceType, sentence.FallbackValueText);
+            }
+            return sentences;
         }
 
         private static void AddToCache(string code, string languageCode, SentenceTypeDataContract type, string value)
