@@ -51,7 +51,7 @@ namespace Fenlalio.Translator.Services.Contracts.Core
             using (var client = new CoreServiceClient())
             {
                 var group = SearchGroups(client, groupCode).FirstOrDefault(entry => entry.Code == groupCode);
-                return group == null ? null : LoadGroup(client, group.Id, languageCode);
+                return group == null ? null : LoadGroups(client, new[] { group.Id }, languageCode);
             }
         }
 
@@ -64,7 +64,10 @@ namespace Fenlalio.Translator.Services.Contracts.Core
         {
             using (var client = new CoreServiceClient())
             {
-                var groups = SearchGroups(client, application + ".%").Where(group => groupType == null || group.GroupType == groupType).ToList();
+                var groupIds = SearchGroups(client, application + ".%")
+                    .Where(group => groupType == null || group.GroupType == groupType)
+                    .Select(group => group.Id)
+                    .ToList();
                 var languageCodes = new List<string> { languageCode };
                 if (languageCode == null)
                 {
@@ -73,10 +76,7 @@ namespace Fenlalio.Translator.Services.Contracts.Core
                 }
                 foreach (var code in languageCodes)
                 {
-                    foreach (var group in groups)
-                    {
-                        LoadGroup(client, group.Id, code);
-                    }
+                    LoadGroups(client, groupIds, code);
                 }
             }
         }
@@ -162,20 +162,27 @@ namespace Fenlalio.Translator.Services.Contracts.Core
         }
 
         /// <summary>
-        /// Reads the texts of the group's sentences in the language and caches each one found.
+        /// Reads the texts of the groups' sentences in the language, caches each one found and
+        /// returns them all.
         /// </summary>
-        private static CustomList<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract> LoadGroup(CoreServiceClient client, Int64 groupId, string languageCode)
+        private static CustomList<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract> LoadGroups(CoreServiceClient client, IEnumerable<Int64> groupIds, string languageCode)
         {
-            var request = new SentenceGetAllByLanguageAndGroupRequestMessage(UserContext.CurrentUserContext)
+            var masterLanguageId = GetLanguage(client, CoreServiceClient.MasterLanguageCode).Id;
+            var languageId = GetLanguage(client, languageCode).Id;
+            var sentences = new CustomList<SentenceGetAllByLanguageAndGroupQueryResultSetDataContract>();
+            foreach (var groupId in groupIds)
             {
-                QueryParameters = new SentenceGetAllByLanguageAndGroupQueryParametersDataContract
+                var request = new SentenceGetAllByLanguageAndGroupRequestMessage(UserContext.CurrentUserContext)
                 {
-                    MasterLanguageId = GetLanguage(client, CoreServiceClient.MasterLanguageCode).Id,
-                    LanguageId = GetLanguage(client, languageCode).Id,
-                    SentenceGroupId = groupId,
-                },
-            };
-            var sentences = client.SentenceGetAllByLanguageAndGroup(request).QueryResult.Items;
+                    QueryParameters = new SentenceGetAllByLanguageAndGroupQueryParametersDataContract
+                    {
+                        MasterLanguageId = masterLanguageId,
+                        LanguageId = languageId,
+                        SentenceGroupId = groupId,
+                    },
+                };
+                sentences.AddRange(client.SentenceGetAllByLanguageAndGroup(request).QueryResult.Items);
+            }
             foreach (var sentence in sentences.Where(entry => entry.FallbackValueText != null))
             {
                 AddToCache(sentence.SentenceCode, languageCode, sentence.SentenceType, sentence.FallbackValueText);
