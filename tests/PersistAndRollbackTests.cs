@@ -45,6 +45,10 @@ namespace Translator.Tests
         [TearDown]
         public void AfterTestMethod()
         {
+            // A test that failed before DisposeTransaction still rolls back here; a scope already
+            // disposed ignores a second Dispose, and a disposed context is no longer current.
+            scope.Dispose();
+            BusinessTransaction.CurrentContext?.Dispose();
         }
 
         private void AssertLanguageRollback(long id)

@@ -311,9 +311,10 @@ namespace Translator.Tests
         {
             int groupsEachLoader = 1000;
             int sentencesEachGroup = 100;
+            int numLoaders = 10;
             int i0 = 0;
-            // This loop has no exit; the test only stops when the run is aborted or a call throws.
-            while (true)
+            // Each pass is one loader; the loop ends after numLoaders passes, all in the same scope.
+            while (i0 < numLoaders)
             {
                 LoadGroupsSentencesValues(EnUs(), groupsEachLoader, sentencesEachGroup);
                 i0++;

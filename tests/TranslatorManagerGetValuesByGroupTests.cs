@@ -130,6 +130,8 @@ namespace Translator.Tests
             // such as cached values, and not transient allocations.
             GC_MemoryEnd = GC.GetTotalMemory(true);
 
+            // The Process object keeps its first reading until it is refreshed.
+            myProcess.Refresh();
             Process_MemoryEnd = myProcess.PrivateMemorySize64;
 
             WriteMemoryStatistics(GC_MemoryStart,
