@@ -89,9 +89,9 @@ namespace Translator.Tests
 
             // read .csv file
             Console.Out.WriteLine("Reading .csv file '{0}'...", sentenceCodesMapFileName);
-            var csContents = File.ReadAllLines(WORKING_FOLDER + sentenceCodesMapFileName);
+            var csvContents = File.ReadAllLines(WORKING_FOLDER + sentenceCodesMapFileName);
             // An empty map file fails the test here, before the XML is read.
-            Assert.Greater(csContents.Length, 0);
+            Assert.Greater(csvContents.Length, 0);
 
             // process each row in .csv file
             var replacementsOK = 0;
@@ -99,28 +99,28 @@ namespace Translator.Tests
             var notReplacedSentenceType = 0;
             var emptyCodes = 0;
             var sentenceMap = new Dictionary<string, Dictionary<string, string>>();
-            for (var i = 0; i < csContents.Length; i++)
+            for (var i = 0; i < csvContents.Length; i++)
             {
                 // Every row must have at least three ';'-separated fields. A shorter row,
                 // including a trailing blank line, throws IndexOutOfRangeException. Fields are not
                 // trimmed or unquoted.
-                var values = csContents[i].Split(';');
-                var sentenceType = values[0];
-                var shortId = values[1];
-                var fullId = values[2];
+                var values = csvContents[i].Split(';');
+                var sentenceCode = values[0];
+                var fullId = values[1];
+                var sentenceType = values[2];
 
-                // try create sentences by type dictionary for the sentence type
+                // try create full ids by type dictionary for the sentence code
                 Dictionary<string, string> fullIdsBySentenceType;
-                if (!sentenceMap.TryGetValue(sentenceType, out fullIdsBySentenceType))
+                if (!sentenceMap.TryGetValue(sentenceCode, out fullIdsBySentenceType))
                 {
                     fullIdsBySentenceType = new Dictionary<string, string>();
-                    sentenceMap.Add(sentenceType, fullIdsBySentenceType);
+                    sentenceMap.Add(sentenceCode, fullIdsBySentenceType);
                 }
 
-                // create map of short id to full id (according to sentence type)
-                if (!fullIdsBySentenceType.ContainsKey(fullId))
+                // create map of sentence type to full id (for the sentence code)
+                if (!fullIdsBySentenceType.ContainsKey(sentenceType))
                 {
-                    fullIdsBySentenceType.Add(fullId, shortId);
+                    fullIdsBySentenceType.Add(sentenceType, fullId);
                 }
             }
 
