@@ -41,14 +41,14 @@ namespace Translator.Tests
                                           ClientApplicationName = CommonSettings.ApplicationName,
                                           ClientApplicationDateTime = DateTime.UtcNow,
                                       };
-            var sessiopnInfo = new SessionInfo
+            var sessionInfo = new SessionInfo
                                    {
                                        ResponsibleUser = CommonSettings.SystemUserCode,
                                        LoggedCompanyCode = CommonSettings.SystemCompanyCode,
                                    };
             // The constructed object is not kept; it registers itself as
             // BusinessTransaction.CurrentContext, which TearDown disposes.
-            new BusinessTransaction(typeof(TranslatorDataBaseLoaderTests).FullName, applicationInfo, sessiopnInfo, new ProcessInfo(), false);
+            new BusinessTransaction(typeof(TranslatorDataBaseLoaderTests).FullName, applicationInfo, sessionInfo, new ProcessInfo(), false);
         }
 
         [TearDown]
@@ -83,15 +83,15 @@ namespace Translator.Tests
             // reference alone, is what SaveSentenceGroups persists.
             g = NextWayDBLoader.ProcessGroup(groupCode, "Translator.Tests.TranslatorDataBaseLoaderTests", SentenceGroupTypeEnum.LoadedFromDataBaseClient, groups);
 
-            Assert.IsTrue(((BaseEntity)g).IsNew);
+            Assert.IsTrue(g.IsNew);
             // Before saving, a new entity has an Id of zero or less; a positive Id only appears
             // after the save.
-            Assert.LessOrEqual(((BaseEntity)g).Id, 0);
+            Assert.LessOrEqual(g.Id, 0);
 
             NextWayDBLoader.SaveSentenceGroups(groups);
 
-            Assert.IsFalse(((BaseEntity)g).IsNew);
-            Assert.Greater(((BaseEntity)g).Id, 0);
+            Assert.IsFalse(g.IsNew);
+            Assert.Greater(g.Id, 0);
             Assert.AreEqual(groupCode, g.Code);
 
             g.Delete();
@@ -106,13 +106,13 @@ namespace Translator.Tests
             var values = new EntityList<SentenceValue>();
             var sentences = new EntityList<Sentence>();
             var groupCode = "Test.ProcessAndPersistSentence." + Guid.NewGuid();
-            var valv = Guid.NewGuid().ToString();
-            var code = groupCode + "." + valv;
+            var value = Guid.NewGuid().ToString();
+            var code = groupCode + "." + value;
 
             g = NextWayDBLoader.ProcessGroup(groupCode, "Translator.Tests.TranslatorDataBaseLoaderTests", SentenceGroupTypeEnum.LoadedFromDataBaseClient, groups);
             // A null group is passed here, so the sentence is not linked to g through this
             // argument.
-            NextWayDBLoader.ProcessSentence(code, "Translator.Tests.TranslatorDataBaseLoaderTests", SentenceTypeEnum.TextComments, valv, sentences, values, enUs, null);
+            NextWayDBLoader.ProcessSentence(code, "Translator.Tests.TranslatorDataBaseLoaderTests", SentenceTypeEnum.TextComments, value, sentences, values, enUs, null);
 
             var s = sentences.First();
             var v = values.First();
@@ -124,7 +124,7 @@ namespace Translator.Tests
             Assert.AreEqual(code, s.Code);
             Assert.LessOrEqual(s.Id, 0);
             Assert.IsTrue(v.IsNew);
-            Assert.AreEqual(valv, v.Value);
+            Assert.AreEqual(value, v.Value);
             Assert.LessOrEqual(v.Id, 0);
 
             // Saving groups leaves sentences untouched: the sentence stays new with a non-positive
@@ -154,7 +154,7 @@ namespace Translator.Tests
 
             Assert.IsFalse(v.IsNew);
             Assert.Greater(v.Id, 0);
-            Assert.AreEqual(valv, v.Value);
+            Assert.AreEqual(value, v.Value);
             Assert.AreEqual(s.Id, v.SentenceId);
 
             // Values are deleted before sentences and sentences before groups, the reverse of the
@@ -393,7 +393,7 @@ namespace Translator.Tests
 
             foreach (var g0 in groups)
             {
-                Assert.IsTrue(((BaseEntity)g0).IsNew);
+                Assert.IsTrue(g0.IsNew);
             }
 
             // Groups are saved first so that every sentence points to a persisted group, as the
@@ -402,8 +402,8 @@ namespace Translator.Tests
 
             foreach (var s0 in sentences)
             {
-                Assert.IsTrue(((BaseEntity)s0).IsNew);
-                Assert.IsFalse(((BaseEntity)s0.Group).IsNew);
+                Assert.IsTrue(s0.IsNew);
+                Assert.IsFalse(s0.Group.IsNew);
                 // Sentence codes are built by appending ".<index>" to the group code, so each one
                 // starts with its group's code.
                 Assert.IsTrue(s0.Code.StartsWith(s0.Group.Code));
@@ -414,8 +414,8 @@ namespace Translator.Tests
 
             foreach (var v0 in values)
             {
-                Assert.IsTrue(((BaseEntity)v0).IsNew);
-                Assert.IsFalse(((BaseEntity)v0.Sentence).IsNew);
+                Assert.IsTrue(v0.IsNew);
+                Assert.IsFalse(v0.Sentence.IsNew);
                 Assert.IsTrue(v0.Sentence.Code.Equals(v0.Value));
             }
 
@@ -423,8 +423,8 @@ namespace Translator.Tests
 
             foreach (var v0 in values)
             {
-                Assert.IsFalse(((BaseEntity)v0).IsNew);
-                Assert.IsFalse(((BaseEntity)v0.Sentence).IsNew);
+                Assert.IsFalse(v0.IsNew);
+                Assert.IsFalse(v0.Sentence.IsNew);
                 // After the save the value still ends its sentence's code, since the two were
                 // equal when created.
                 Assert.IsTrue(v0.Sentence.Code.EndsWith(v0.Value));
