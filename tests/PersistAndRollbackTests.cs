@@ -119,21 +119,21 @@ namespace Translator.Tests
             // assert output
             Assert.IsNotNull(bt.Output);
             Assert.IsNotNull(bt.Output.CreatedEntities);
-            var entityOuput = bt.Output.CreatedEntities.FirstOrDefault();
-            Assert.IsNotNull(entityOuput);
-            Assert.AreEqual(instance.Code, entityOuput.Code);
-            Assert.AreEqual(instance.Name, entityOuput.Name);
-            Assert.AreEqual(instance.FallBackLanguageId, entityOuput.FallBackLanguageId);
-            Assert.AreEqual(instance.IsHorizontal, entityOuput.IsHorizontal);
+            var entityOutput = bt.Output.CreatedEntities.FirstOrDefault();
+            Assert.IsNotNull(entityOutput);
+            Assert.AreEqual(instance.Code, entityOutput.Code);
+            Assert.AreEqual(instance.Name, entityOutput.Name);
+            Assert.AreEqual(instance.FallBackLanguageId, entityOutput.FallBackLanguageId);
+            Assert.AreEqual(instance.IsHorizontal, entityOutput.IsHorizontal);
 
-            Assert.IsNotNull(entityOuput.Id);
-            Assert.Greater(entityOuput.Id, 0);
+            Assert.IsNotNull(entityOutput.Id);
+            Assert.Greater(entityOutput.Id, 0);
 
             // The Id from the output is used because the transaction assigns it to the created
             // entity.
             DisposeTransaction();
 
-            AssertLanguageRollback(entityOuput.Id);
+            AssertLanguageRollback(entityOutput.Id);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Translator.Tests
 
             // The context is not stored here. Teardown reaches it through
             // BusinessTransaction.CurrentContext, so creating it must make it the current context.
-            var context = new BusinessTransaction(transactionName, applicationInfo, sessionInfo, process, false);
+            new BusinessTransaction(transactionName, applicationInfo, sessionInfo, process, false);
 
             // The scope is opened with TransactionScopeOption.Required, so service work on this
             // thread joins it, and disposing it in teardown without Complete rolls that work back;
@@ -182,20 +182,20 @@ namespace Translator.Tests
             String sentenceCodeGridTitle = groupCode + ".LastModifiedLanguages_GridTitle";
             // These three lookups establish that nothing for the group is cached yet. Without
             // them, a passing assert after the load could come from stale data.
-            SentenceTypeDataContract sentenceTypeLongText = SentenceTypeDataContract.Either;
-            String valueFromCacheLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle, masterLanguageCode, sentenceTypeLongText);
+            SentenceTypeDataContract sentenceTypeEither = SentenceTypeDataContract.Either;
+            String valueFromCacheLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle, masterLanguageCode, sentenceTypeEither);
             Assert.IsNull(valueFromCacheLongText);
 
             // The same sentence code is looked up with a different sentence type. The cache keys
             // on code, language and type together.
             String sentenceCodeGridTitle2 = groupCode + ".LastModifiedLanguages_GridTitle";
-            SentenceTypeDataContract sentenceTypeShortTExt = SentenceTypeDataContract.ShortText;
-            String valueFromCacheShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle2, masterLanguageCode, sentenceTypeShortTExt);
+            SentenceTypeDataContract sentenceTypeShortText = SentenceTypeDataContract.ShortText;
+            String valueFromCacheShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle2, masterLanguageCode, sentenceTypeShortText);
             Assert.IsNull(valueFromCacheShortText);
 
             String sentenceCodeButton = groupCode + ".CreateTopButton";
-            SentenceTypeDataContract sentenceTypeInlineError = SentenceTypeDataContract.Label;
-            String valueFromCacheButton = TranslatorManager.GetValueFromCache(sentenceCodeButton, masterLanguageCode, sentenceTypeInlineError);
+            SentenceTypeDataContract sentenceTypeLabel = SentenceTypeDataContract.Label;
+            String valueFromCacheButton = TranslatorManager.GetValueFromCache(sentenceCodeButton, masterLanguageCode, sentenceTypeLabel);
             Assert.IsNull(valueFromCacheButton);
 
             // Load cache for Application/Group
@@ -211,24 +211,24 @@ namespace Translator.Tests
             // Assert using a new method
 
             String sentenceCodeGridTitle3 = groupCode + ".LastModifiedLanguages_GridTitle";
-            SentenceTypeDataContract sentenceTypeLongText2 = SentenceTypeDataContract.Either;
+            SentenceTypeDataContract sentenceTypeEither2 = SentenceTypeDataContract.Either;
             String valueExpectedLongText = "LAST MODIFIED LANGUAGES";
-            String valueActualLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle3, masterLanguageCode, sentenceTypeLongText2);
+            String valueActualLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle3, masterLanguageCode, sentenceTypeEither2);
             Assert.AreEqual(valueExpectedLongText, valueActualLongText);
 
             String sentenceCodeGridTitle4 = groupCode + ".LastModifiedLanguages_GridTitle";
-            SentenceTypeDataContract sentenceTypeShortTExt2 = SentenceTypeDataContract.ShortText;
+            SentenceTypeDataContract sentenceTypeShortText2 = SentenceTypeDataContract.ShortText;
             // After loading, the ShortText lookup returns an empty string and not null. A value
             // exists for the key but is empty, which differs from the null returned before the
             // load.
             String valueExpectedShortText = String.Empty;
-            String valueActualShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle4, masterLanguageCode, sentenceTypeShortTExt2);
+            String valueActualShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle4, masterLanguageCode, sentenceTypeShortText2);
             Assert.AreEqual(valueExpectedShortText, valueActualShortText);
 
             String sentenceCodeButton3 = groupCode + ".CreateTopButton";
-            SentenceTypeDataContract sentenceTypeInlineError3 = SentenceTypeDataContract.Label;
+            SentenceTypeDataContract sentenceTypeLabel3 = SentenceTypeDataContract.Label;
             String valueExpectedButton = "Create";
-            String valueActualButton = TranslatorManager.GetValueFromCache(sentenceCodeButton3, masterLanguageCode, sentenceTypeInlineError3);
+            String valueActualButton = TranslatorManager.GetValueFromCache(sentenceCodeButton3, masterLanguageCode, sentenceTypeLabel3);
             Assert.AreEqual(valueExpectedButton, valueActualButton);
         }
 
@@ -283,7 +283,7 @@ namespace Translator.Tests
                 localTimer.Start();
 
                 // Call GetValuesByGroup for each group
-                var result = TranslatorManager.GetValuesByGroup(group.Code, masterLanguageCode);
+                TranslatorManager.GetValuesByGroup(group.Code, masterLanguageCode);
 
 
                 localTimer.Stop();
@@ -364,18 +364,18 @@ namespace Translator.Tests
             // Assert Clean cache for all Sentence Types
 
             String sentenceCodeGridTitle = groupCode + ".LastModified_GridTitle";
-            SentenceTypeDataContract sentenceTypeLongText = SentenceTypeDataContract.Either;
-            String valueFromCacheLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle, allSentencesLanguageCode, sentenceTypeLongText);
+            SentenceTypeDataContract sentenceTypeEither = SentenceTypeDataContract.Either;
+            String valueFromCacheLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle, allSentencesLanguageCode, sentenceTypeEither);
             Assert.IsNull(valueFromCacheLongText);
 
             String sentenceCodeGridTitle2 = groupCode + ".LastModified_GridTitle";
-            SentenceTypeDataContract sentenceTypeShortTExt = SentenceTypeDataContract.ShortText;
-            String valueFromCacheShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle2, allSentencesLanguageCode, sentenceTypeShortTExt);
+            SentenceTypeDataContract sentenceTypeShortText = SentenceTypeDataContract.ShortText;
+            String valueFromCacheShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle2, allSentencesLanguageCode, sentenceTypeShortText);
             Assert.IsNull(valueFromCacheShortText);
 
             String sentenceCodeButton = groupCode + ".CreateTopButton";
-            SentenceTypeDataContract sentenceTypeInlineError = SentenceTypeDataContract.Label;
-            String valueFromCacheButton = TranslatorManager.GetValueFromCache(sentenceCodeButton, allSentencesLanguageCode, sentenceTypeInlineError);
+            SentenceTypeDataContract sentenceTypeLabel = SentenceTypeDataContract.Label;
+            String valueFromCacheButton = TranslatorManager.GetValueFromCache(sentenceCodeButton, allSentencesLanguageCode, sentenceTypeLabel);
             Assert.IsNull(valueFromCacheButton);
 
             // Load cache for Application/Group
@@ -390,21 +390,21 @@ namespace Translator.Tests
             // Assert using a new method
 
             String sentenceCodeGridTitle3 = groupCode + ".LastModified_GridTitle";
-            SentenceTypeDataContract sentenceTypeLongText2 = SentenceTypeDataContract.Either;
+            SentenceTypeDataContract sentenceTypeEither2 = SentenceTypeDataContract.Either;
             String valueExpectedLongText = "LAST MODIFIED";
-            String valueActualLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle3, allSentencesLanguageCode, sentenceTypeLongText2);
+            String valueActualLongText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle3, allSentencesLanguageCode, sentenceTypeEither2);
             Assert.AreEqual(valueExpectedLongText, valueActualLongText);
 
             String sentenceCodeGridTitle4 = groupCode + ".LastModified_GridTitle";
-            SentenceTypeDataContract sentenceTypeShortTExt2 = SentenceTypeDataContract.ShortText;
+            SentenceTypeDataContract sentenceTypeShortText2 = SentenceTypeDataContract.ShortText;
             String valueExpectedShortText = String.Empty;
-            String valueActualShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle4, allSentencesLanguageCode, sentenceTypeShortTExt2);
+            String valueActualShortText = TranslatorManager.GetValueFromCache(sentenceCodeGridTitle4, allSentencesLanguageCode, sentenceTypeShortText2);
             Assert.AreEqual(valueExpectedShortText, valueActualShortText);
 
             String sentenceCodeButton3 = groupCode + ".CreateTopButton";
-            SentenceTypeDataContract sentenceTypeInlineError3 = SentenceTypeDataContract.Label;
+            SentenceTypeDataContract sentenceTypeLabel3 = SentenceTypeDataContract.Label;
             String valueExpectedButton = "Create";
-            String valueActualButton = TranslatorManager.GetValueFromCache(sentenceCodeButton3, allSentencesLanguageCode, sentenceTypeInlineError3);
+            String valueActualButton = TranslatorManager.GetValueFromCache(sentenceCodeButton3, allSentencesLanguageCode, sentenceTypeLabel3);
             Assert.AreEqual(valueExpectedButton, valueActualButton);
 
             ShowMemoryStatistics();
@@ -684,29 +684,29 @@ namespace Translator.Tests
 
         private static void GetValuesByApplication_enUS_ptPT_Performance(string application)
         {
-            String lenguage_english = "en-us";
-            String lenguage_portuguese = "pt-PT";
+            String language_english = "en-us";
+            String language_portuguese = "pt-PT";
 
             Stopwatch timerEnglish = new Stopwatch();
             timerEnglish.Start();
 
             // English is loaded first and not cleared before Portuguese, so the Portuguese timing
             // is taken with English already in memory.
-            TranslatorManager.FillCacheByApplication(application, lenguage_english, null);
+            TranslatorManager.FillCacheByApplication(application, language_english, null);
 
             timerEnglish.Stop();
             // The count is taken per language code, so each line reports only the values for that
             // language.
-            Console.Out.WriteLine("{0} s - {1} ({2} values cached)", timerEnglish.Elapsed.TotalSeconds.ToString("#0.0"), lenguage_english, TranslatorManager.CountCachedValues(lenguage_english));
+            Console.Out.WriteLine("{0} s - {1} ({2} values cached)", timerEnglish.Elapsed.TotalSeconds.ToString("#0.0"), language_english, TranslatorManager.CountCachedValues(language_english));
 
 
             Stopwatch timerPortuguese = new Stopwatch();
             timerPortuguese.Start();
 
-            TranslatorManager.FillCacheByApplication(application, lenguage_portuguese, null);
+            TranslatorManager.FillCacheByApplication(application, language_portuguese, null);
 
             timerPortuguese.Stop();
-            Console.Out.WriteLine("{0} s - {1} ({2} values cached)", timerPortuguese.Elapsed.TotalSeconds.ToString("#0.0"), lenguage_portuguese, TranslatorManager.CountCachedValues(lenguage_portuguese));
+            Console.Out.WriteLine("{0} s - {1} ({2} values cached)", timerPortuguese.Elapsed.TotalSeconds.ToString("#0.0"), language_portuguese, TranslatorManager.CountCachedValues(language_portuguese));
 
             ShowMemoryStatistics();
         }
@@ -828,9 +828,7 @@ namespace Translator.Tests
                 IsHorizontal = false,
             };
 
-            var createdLanguage = SaveLanguage(language);
-
-            return createdLanguage;
+            return SaveLanguage(language);
         }
 
         private static LanguageDataContract CreateLanguage_ArabicQatar(long? fallBackLanguageId = null)
@@ -844,9 +842,7 @@ namespace Translator.Tests
                 IsHorizontal = false,
             };
 
-            var createdLanguage = SaveLanguage(language);
-
-            return createdLanguage;
+            return SaveLanguage(language);
         }
 
         /// <summary>

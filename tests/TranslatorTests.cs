@@ -56,7 +56,7 @@ namespace Translator.Tests
             // This BusinessTransaction is never referenced again in the setup, but it is built for
             // every test. Its first argument, the fixture's full type name, identifies this test
             // run.
-            var tempBusinessTransaction = new BusinessTransaction(runningUnitTestContext, processApplicationInfo, sessionInfo, processInfo, false);
+            new BusinessTransaction(runningUnitTestContext, processApplicationInfo, sessionInfo, processInfo, false);
 
             // The cache is cleared after the user context and transaction exist, so each test
             // starts without values cached by an earlier test.
